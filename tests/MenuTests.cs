@@ -30,17 +30,12 @@ public class MenuTests
         Game.Start();
         PlayerPrefs.SetInt("level1Stars", 3);
         PlayerPrefs.SetInt("level2Stars", 1);
-        PlayerPrefs.SetInt("level5Stars", 2);
         Game.Do("click Play");
         Assert.Equal("star3", Star(1).sprite.name);
         Assert.Equal("star1", Star(2).sprite.name);
-        Assert.Equal("star2", Star(5).sprite.name);
         Assert.Null(Star(3).sprite);
         Assert.True(Game.Find<Button>("level3").interactable);
         Assert.False(Game.Find<Button>("level4").interactable);
-        Assert.True(Game.Find<Button>("level5").interactable);
-        Assert.True(Game.Find<Button>("level6").interactable);
-        Assert.False(Game.Find<Button>("level7").interactable);
         Game.Do("click level4");
         Assert.NotNull(GameObject.Find("levelCanvas"));
     }

@@ -72,7 +72,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        public static List<T> Live<T>() =>
+        internal static List<T> Live<T>() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
         internal static void Clear()
