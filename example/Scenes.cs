@@ -188,9 +188,11 @@ static class Scenes
     {
         var saw = Make(name, x: x, y: y);
         var script = saw.AddComponent<SawScript>();
-        kind?.Invoke(script);
         if (kind != null)
+        {
+            kind(script);
             saw.AddComponent<Rigidbody2D>();
+        }
         Box(saw, 0.6f, 0.6f);
     }
 }

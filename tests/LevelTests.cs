@@ -45,7 +45,7 @@ public class LevelTests
     public void L2_OnePointEveryTenthOfASecond()
     {
         Game.Start();
-        var menu = Game.Level1();
+        Game.Level1();
         Game.Do("wait 1");
         Assert.Matches("^Pontuação: (9|10|11)$", Game.Text("scoreText"));
     }

@@ -128,12 +128,13 @@ namespace UnityEngine
             foreach (var body in Live<Rigidbody2D>())
                 body.transform.position += (Vector3)body.velocity * Time.deltaTime;
             var colliders = Live<Collider2D>();
+            var moves = colliders.Select(c => c.GetComponent<Rigidbody2D>() != null).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var (a, b) = (colliders[i], colliders[j]);
-                    if ((a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) || !a.Overlaps(b))
+                    if (!(moves[i] || moves[j]) || !a.Overlaps(b))
                         continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b)))
