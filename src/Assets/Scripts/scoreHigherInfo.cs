@@ -15,8 +15,8 @@ public class scoreHigherInfo : MonoBehaviour {
 		soapCountTextH = GameObject.Find ("soapCountTextH").GetComponent<Text>();
 
 		updateMaxCandy ();
-		if (PlayerPrefs.HasKey (MenuControl.thisLevel2 + "maxCandy")) {
-			maxCandy = PlayerPrefs.GetInt (MenuControl.thisLevel2 + "maxCandy");
+		if (PlayerPrefs.HasKey (MenuControl.currentLevel + "maxCandy")) {
+			maxCandy = PlayerPrefs.GetInt (MenuControl.currentLevel + "maxCandy");
 		}
 		else {
 			maxCandy = 0;
@@ -29,15 +29,15 @@ public class scoreHigherInfo : MonoBehaviour {
             soapCountTextH = GameObject.Find("soapCountTextH").GetComponent<Text>();
         }
 			
-		if (PlayerPrefs.HasKey (MenuControl.thisLevel2 + "Stars")) {
-			starsCountTextH.text = PlayerPrefs.GetInt (MenuControl.thisLevel2 + "Stars")+"/3";
+		if (PlayerPrefs.HasKey (MenuControl.currentLevel + "Stars")) {
+			starsCountTextH.text = PlayerPrefs.GetInt (MenuControl.currentLevel + "Stars")+"/3";
 		}
 		else {
 			starsCountTextH.text = "0/3";
 		}
 
-		if (PlayerPrefs.HasKey (MenuControl.thisLevel2 + "maxCandy")) {
-			soapCountTextH.text = PlayerPrefs.GetInt (MenuControl.thisLevel2 + "maxCandy")+"/35";
+		if (PlayerPrefs.HasKey (MenuControl.currentLevel + "maxCandy")) {
+			soapCountTextH.text = PlayerPrefs.GetInt (MenuControl.currentLevel + "maxCandy")+"/35";
 		}
 		else {
 			soapCountTextH.text = "0/35";

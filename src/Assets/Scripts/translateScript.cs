@@ -22,7 +22,7 @@ public class translateScript : MonoBehaviour {
 
 
 	void makePortuguese(){ // sao as traduções que acontecem apertando esse botao para portugues
-		if (MenuControl.thisLevel2.Contains ("MainMenu")) {
+		if (MenuControl.currentLevel.Contains ("MainMenu")) {
 			BtPlayText.text = "Jogar";
 			BtPlaySettings.text = "Opções";
 			BtExitText.text = "Sair";
@@ -36,7 +36,7 @@ public class translateScript : MonoBehaviour {
 	}
 
 	void makeEnglish(){
-		if (MenuControl.thisLevel2.Contains ("MainMenu")) {
+		if (MenuControl.currentLevel.Contains ("MainMenu")) {
 			BtPlayText.text = "Play";
 			BtPlaySettings.text = "Settings";
 			BtExitText.text = "Exit";

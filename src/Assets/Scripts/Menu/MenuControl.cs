@@ -30,7 +30,7 @@ public class MenuControl : MonoBehaviour
     public bool gameOver;
     public Animator stars;
 	public string thisLevel;
-	public static string thisLevel2;
+	public static string currentLevel;
     public static bool goToLevelsFromOff;
     public levelsScript levelScriptInstance;
     public AudioSource audioSource;
@@ -47,7 +47,7 @@ public class MenuControl : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-		thisLevel2 = thisLevel;
+		currentLevel = thisLevel;
 
 
         int firstTime = PlayerPrefs.GetInt("firstTime", 0);
@@ -203,7 +203,7 @@ public class MenuControl : MonoBehaviour
     }
 
 	private void checkMaxCandy(){
-		if (PlayerPrefs.GetInt (thisLevel2 + "maxCandy") < currentSoaps) {
+		if (PlayerPrefs.GetInt (currentLevel + "maxCandy") < currentSoaps) {
 			PlayerPrefs.SetInt (thisLevel + "maxCandy", currentSoaps);		
 		}
 	}
