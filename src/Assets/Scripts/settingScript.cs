@@ -17,9 +17,7 @@ public class settingScript : MonoBehaviour {
 	void Start () {
 		GameObject.Find ("MusicSlider").GetComponent<Slider> ().value = PlayerPrefs.GetFloat ("musicVolume");
 		GameObject.Find ("SoundSlider").GetComponent<Slider> ().value = PlayerPrefs.GetFloat ("soundVolume");
-		int a = PlayerPrefs.GetInt ("tutorialOn");
-
-		tutorialOn.isOn = a==1?true:false;
+		tutorialOn.isOn = PlayerPrefs.GetInt ("tutorialOn") == 1;
 		if (PlayerPrefs.GetInt ("Language") == 1) {
 			GameObject.Find ("languageButtonText").GetComponent<Text> ().text = "English";
 			GameObject.Find("languageButton").GetComponent<Image>().sprite = portugueseDisabled;

@@ -84,9 +84,7 @@ public class MenuControl : MonoBehaviour
         {
             ResumeGame();
         }
-        int tutorialValue = PlayerPrefs.GetInt("tutorialOn");
-
-        tutorialOnBool = tutorialValue == 1 ? true : false;
+        tutorialOnBool = PlayerPrefs.GetInt("tutorialOn") == 1;
 
         holdInfoPlayName = string.Empty;
         levelStars = PlayerPrefs.GetInt(thisLevel + "Stars");
