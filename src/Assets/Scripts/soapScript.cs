@@ -28,8 +28,7 @@ public class soapScript : MonoBehaviour {
 			if (candy.enabled == false) {
 				candy.enabled = true;
 			}
-			Vector3 newTransform = new Vector3 (this.transform.position.x + 0.7f, this.transform.position.y, 0);
-			candy.transform.position = newTransform;
+			candy.transform.position = new Vector3 (this.transform.position.x + 0.7f, this.transform.position.y, 0);
 			candy.Play ("plus", -1, 0f);
 			this.transform.parent.GetComponent<AudioSource>().Play();
 			menuControl.AddScoreWithItem (10);

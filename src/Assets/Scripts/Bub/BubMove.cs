@@ -199,10 +199,10 @@ public class BubMove : MonoBehaviour
     }
 
 
-    IEnumerator Wait(float waitTime, bool witch)
+    IEnumerator Wait(float waitTime, bool right)
     {
         yield return new WaitForSeconds(waitTime);
-        if (witch)
+        if (right)
         {
             spriteRendererR.color = new Color(1, 1, 1, 0);
         }
@@ -215,8 +215,7 @@ public class BubMove : MonoBehaviour
 
     IEnumerator PauseRevive(int p)
     {
-        Vector3 spaw = new Vector3(transform.position.x, transform.position.y - 2, 0);
-        transform.position = spaw;
+        transform.position = new Vector3(transform.position.x, transform.position.y - 2, 0);
         Time.timeScale = 0;
         float pauseEndTime = Time.realtimeSinceStartup + 1;
         while (Time.realtimeSinceStartup < pauseEndTime)

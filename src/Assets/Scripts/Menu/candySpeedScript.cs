@@ -26,15 +26,13 @@ public class candySpeedScript : MonoBehaviour
             {
                 menuControl.AddScoreWithItem(147);
 
-                Vector3 move = new Vector3(transform.position.x +0.8f, transform.position.y, 0);
-                speed1.transform.position = move;
+                speed1.transform.position = new Vector3(transform.position.x + 0.8f, transform.position.y, 0);
                 speed1.Play("plus1", -1, 0f);
             }
             else {
                 menuControl.AddScoreWithItem(222);
 
-            Vector3 move = new Vector3(transform.position.x + 0.8f, transform.position.y, 0);
-                speed1.transform.position = move;
+                speed1.transform.position = new Vector3(transform.position.x + 0.8f, transform.position.y, 0);
 
                 speed1.Play("plus1", -1, 0f);
 
