@@ -5,7 +5,7 @@ public class translateScript : MonoBehaviour {
 	
 	int language;
 
-	public static string languageS;
+	public static string languageName;
 
 	public Text BtPlayText; // titulo textos a serem alterados
 	public Text BtPlaySettings;
@@ -73,17 +73,17 @@ public class translateScript : MonoBehaviour {
 			language = PlayerPrefs.GetInt ("Language");
 			if(language==0){
 				portugueseEnabledBool = true;
-				languageS = "Portuguese";
+				languageName = "Portuguese";
 				makePortuguese();
 			}else{
 				portugueseEnabledBool = false;
-				languageS = "English";
+				languageName = "English";
 				makeEnglish();
 			}
 		} else {
 			portugueseEnabledBool = true;
 			language = 0;
-			languageS = "Portuguese";
+			languageName = "Portuguese";
 		}
 		
 	}
